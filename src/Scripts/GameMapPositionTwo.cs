@@ -1,0 +1,20 @@
+using UnityEngine;
+
+//----------------------------------------
+// Game map position for shadow match.
+//
+public class GameMapPositionTwo
+{
+    //----------------------------------------
+    // Start.
+    void Start()
+    {
+    }
+
+    //----------------------------------------
+    // Update.
+    void Update()
+    {
+    }
+
+}

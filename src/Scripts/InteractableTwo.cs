@@ -1,0 +1,19 @@
+using UnityEngine;
+
+//----------------------------------------
+// Interactable for shadow match.
+//
+public class InteractableTwo : MonoBehaviour 
+{
+	//----------------------------------------
+	// Start.
+	void Start () 
+	{	
+	}
+	
+	//----------------------------------------
+	// Update.
+	void Update () 
+	{	
+	}
+}
