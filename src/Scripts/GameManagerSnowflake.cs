@@ -82,6 +82,8 @@ public class GameManagerSnowflake : MonoBehaviour
 			{
 				SaveDateHistory();
 				player.GetComponent<Player>().snowFlakeScore += 10;
+				player.GetComponent<Player>().sal.playerSnowFlakeScore = player.GetComponent<Player>().snowFlakeScore;
+				player.GetComponent<Player>().sal.SaveDataToFile();
 
 				StartCoroutine( ChangeScore ( 10 ) );
 				// Win text.
