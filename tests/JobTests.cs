@@ -92,7 +92,7 @@ public class JobTests : Play
         WinMemoryMatrix();
         Assert.Equal(10, Player.memoryMatrixScore);
         Assert.Equal("10", Text("Score"));
-        Assert.NotEqual(hint, game.levelGenerator.clickOrder);
+        Assert.False(game.showHint.finishCocoutine);
         RunUntil(Ready("MemoryMatrix"));
 
         int[] rest = game.levelGenerator.clickOrder.ToArray();

@@ -156,7 +156,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.DeltaTime;
-        public static float time => (float)Engine.time;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
