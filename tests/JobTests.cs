@@ -79,8 +79,7 @@ public class JobTests : Play
     public void MemoryMatrixHintsTheSquaresAndScoresTheTaps()
     {
         Start();
-        Do("tap MemoryMatrix");
-        Engine.Frame();
+        Enter("MemoryMatrix");
         GameManagerOne game = Find<GameManagerOne>();
         int[] hint = game.levelGenerator.clickOrder.ToArray();
         Assert.InRange(hint.Length, 2, 3);
@@ -107,8 +106,7 @@ public class JobTests : Play
     public void ShadowMatchShowsTheQuestionThenSixAnswersAndScoresTheMatch()
     {
         Start();
-        Do("tap ShadowMatch");
-        Engine.Frame();
+        Enter("ShadowMatch");
         LevelGeneratorTwo level = Find<GameManagerTwo>().levelGenerator;
         GameObject question = level.questionShape[level.answer];
         Assert.True(question.activeInHierarchy);
@@ -160,8 +158,7 @@ public class JobTests : Play
     public void MemoryMatchShowsTheCardsThenKeepsThePairsUp()
     {
         Start();
-        Do("tap MemoryMatch");
-        Engine.Frame();
+        Enter("MemoryMatch");
         GameManagerMemoryMatch game = Find<GameManagerMemoryMatch>();
         int[] map = game.levelGenerator.questMap;
         GameObject[] cards = game.poolManager.squareList.Where(c => c.activeSelf).ToArray();
@@ -195,21 +192,20 @@ public class JobTests : Play
     public void BackHomeShowsThePathAndTheBeeIsTappedBackHome()
     {
         Start();
-        Do("tap BackHome");
-        Engine.Frame();
+        Enter("BackHome");
         GameManagerBackHome game = Find<GameManagerBackHome>();
         int[] path = game.levelGenerator.clickOrder.ToArray();
         foreach (int place in path)
-            RunUntil(() => game.bee.transform.position.y == game.mapPosition[place].transform.position.y && game.bee.transform.position.x == game.mapPosition[place].transform.position.x);
+            RunUntil(() => At(game.bee, game.mapPosition[place]));
         RunUntil(Ready("BackHome"));
-        Assert.Equal(game.endPos.transform.position.y, game.bee.transform.position.y);
+        Assert.True(At(game.bee, game.endPos));
 
         foreach (int place in path.Reverse())
             Do("tap " + place);
         Assert.Equal("YOU WIN", Text("WinLose"));
         Assert.Equal(10, Player.backHomeScore);
         Engine.Run(0.6f);
-        Assert.Equal(game.startPos.transform.position.y, game.bee.transform.position.y);
+        Assert.True(At(game.bee, game.startPos));
 
         RunUntil(Ready("BackHome"));
         Do("tap " + Enumerable.Range(0, 44).First(i => !game.levelGenerator.clickOrder.Contains(i)));
@@ -220,6 +216,9 @@ public class JobTests : Play
         RunUntil(Ready("BackHome"));
         Assert.Equal("Bee", GameObject.Find("Body").GetComponent<Animator>().state);
     }
+
+    static bool At(GameObject bee, GameObject place) =>
+        bee.transform.position.x == place.transform.position.x && bee.transform.position.y == place.transform.position.y;
 
     [Theory]
     [InlineData("MemoryMatrix")]

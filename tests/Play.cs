@@ -73,11 +73,17 @@ public abstract class Play : IDisposable
         }
     }
 
-    protected void Open(string game)
+    // Taps a game in the main menu; its scene starts.
+    protected void Enter(string game)
     {
         Do("tap " + game);
         Engine.Frame();
         Assert.NotNull(GameObject.Find("GameManager"));
+    }
+
+    protected void Open(string game)
+    {
+        Enter(game);
         RunUntil(Ready(game));
     }
 

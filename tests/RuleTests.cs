@@ -20,8 +20,7 @@ public class RuleTests : Play
     {
         Save(score, value);
         Start();
-        Do("tap " + game);
-        Engine.Frame();
+        Enter(game);
         int dealt = game switch
         {
             "MemoryMatrix" => Find<GameManagerOne>().levelGenerator.clickOrder.Distinct().Count(),
