@@ -23,27 +23,27 @@ public static class Host
     public static bool Do(string line, TextWriter output)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string name = words.Length > 1 ? string.Join(' ', words.Skip(1)) : null;
         switch (words.FirstOrDefault())
         {
             case null:
                 break;
-            case "tap" when words.Length == 2:
-                GameObject target = Engine.Objects.FirstOrDefault(g => g.name == words[1] && g.activeInHierarchy && g.GetComponent<Collider>() != null);
+            case "tap" when name != null:
+                GameObject target = Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<Collider>() != null);
                 if (target == null)
-                    output.WriteLine("nothing to tap: " + words[1]);
+                    output.WriteLine("nothing to tap: " + name);
                 else
                     Engine.Tap(Camera.main.WorldToScreenPoint(target.transform.position));
                 Engine.Frame();
                 break;
             case "press" when words.Length >= 2:
-                output.Write(Press(words[1], words.ElementAtOrDefault(2)));
-                Engine.Frame();
+                Engine.Frame(() => output.Write(Press(words[1], words.ElementAtOrDefault(2))));
                 break;
             case "wait" when words.Length == 2:
                 Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "show":
-                output.Write(Show(words.ElementAtOrDefault(1)));
+                output.Write(Show(name));
                 break;
             case "quit":
                 return false;

@@ -249,7 +249,8 @@ public class JobTests : Play
         Assert.Null(GameObject.Find("PauseMenuPanel"));
         RunUntil(Ready(game));
         Do(menu + "Quit");
-        Assert.NotNull(GameObject.Find("MainMenu"));
+        Do("press CalendarManager.HideShowCalendar");
+        Assert.NotNull(GameObject.Find("CalendarHolder"));
     }
 
     [Fact]

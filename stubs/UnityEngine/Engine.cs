@@ -55,7 +55,8 @@ namespace UnityEngine
         // A tap at a screen point, seen by the scripts during the next frame.
         public static void Tap(Vector3 screenPoint) => Input.tap = screenPoint;
 
-        public static void Frame()
+        // One frame; a button the host presses is handled after the Starts, as the event system's Update does.
+        public static void Frame(Action press = null)
         {
             frame++;
             time = frame * (double)DeltaTime;
@@ -66,6 +67,7 @@ namespace UnityEngine
                     behaviour.started = true;
                     Send(behaviour, "Start");
                 }
+            press?.Invoke();
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
                 if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
                     Send(behaviour, "Update");
