@@ -85,6 +85,9 @@ public static class Host
         float angle = Quaternion.Angle(Quaternion.identity, transform.localRotation);
         if (angle > 0.5f)
             text.Append(FormattableString.Invariant($" turned {angle:0}"));
+        string scale = FormattableString.Invariant($"{transform.localScale.x:0.##}");
+        if (scale != "1")
+            text.Append(" scale ").Append(scale);
         if (transform.GetComponent<SpriteRenderer>()?.sprite is Sprite sprite)
             text.Append(" sprite ").Append(sprite.name);
         else if (transform.GetComponent<Renderer>()?.material is Material material)

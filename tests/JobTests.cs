@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -132,11 +133,15 @@ public class JobTests : Play
         Start();
         Open("Snowflake");
         Assert.Equal("0 / 10", Text("StartCountDown"));
-        GameManagerSnowflake game = Find<GameManagerSnowflake>();
+        // Judged from the screen: the same when nothing but the positions changed.
+        Func<string> holders = () => Regex.Replace(Host.Show("Holders"), @" \(-?[\d.]+, -?[\d.]+\)", "");
+        string before = holders();
         for (int i = 1; i <= 10; i++)
         {
             Engine.Run(0.8f);
-            Do("press GameManagerSnowflake.WinLose " + game.levelGenerator.sameAnswer);
+            string after = holders();
+            Do("press GameManagerSnowflake.WinLose " + (after == before));
+            before = after;
             Assert.Equal(i + " / 10", Text("StartCountDown"));
         }
         Assert.Equal("YOU WIN", Text("WinLose"));
