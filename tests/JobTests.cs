@@ -89,6 +89,8 @@ public class JobTests : Play
         RunUntil(Ready("MemoryMatrix"));
         Assert.DoesNotContain(game.poolManager.squareList, FaceUp);
 
+        // Tapped again in WinMemoryMatrix, a square already turned is ignored.
+        Do("tap " + hint[0]);
         WinMemoryMatrix();
         Assert.Equal(10, Player.memoryMatrixScore);
         Assert.Equal("10", Text("Score"));
@@ -149,9 +151,19 @@ public class JobTests : Play
         Engine.Run(1.1f);
         Assert.NotNull(GameObject.Find("MainMenu"));
 
-        Open("Snowflake");
-        Lose("Snowflake");
+        // The pause button, held back, comes back once the answers are open.
+        Enter("Snowflake");
+        Do("press MenuSnowflake.WaitForButton");
+        Assert.False(Find<MenuSnowflake>().pauseButton.interactable);
+        RunUntil(Ready("Snowflake"));
+        // An answer while the holders still move stops that step: they don't snap back at its end (0.7 s).
+        Engine.Run(0.44f);
+        Do("press GameManagerSnowflake.WinLose " + !Find<GameManagerSnowflake>().levelGenerator.sameAnswer);
+        Engine.Run(0.26f);
+        Assert.NotEqual(Vector3.zero, GameObject.Find("Holders").transform.position);
+        Engine.Run(2.8f);
         Assert.Equal(5, Player.snowFlakeScore);
+        Assert.True(Find<MenuSnowflake>().pauseButton.interactable);
         Engine.Run(55.5f);
         Assert.Null(GameObject.Find("WinLose"));
         RunUntil(() => Text("WinLose") == "YOU LOSE");
@@ -213,7 +225,9 @@ public class JobTests : Play
         Assert.True(At(game.bee, game.startPos));
 
         RunUntil(Ready("BackHome"));
-        Do("tap " + Enumerable.Range(0, 44).First(i => !game.levelGenerator.clickOrder.Contains(i)));
+        int wrong = Enumerable.Range(0, 44).First(i => !game.levelGenerator.clickOrder.Contains(i));
+        Do("tap " + wrong);
+        Do("tap " + wrong);
         Engine.Run(0.2f);
         Assert.Equal("YOU LOSE", Text("WinLose"));
         Assert.Equal("Die", GameObject.Find("Body").GetComponent<Animator>().state);

@@ -49,6 +49,7 @@ public class GameManagerBackHome : MonoBehaviour {
 				}
 			}
 			else {
+				interaction.allowedToClick = false;
 				menu.winLose.text = "YOU LOSE";
 				
 				SaveScore(-5);

@@ -77,7 +77,7 @@ public class GameManagerSnowflake : MonoBehaviour
 		{
 			levelGenerator.numberofWinStraight++;
 			startGameCountDown.text = levelGenerator.numberofWinStraight + " / " + levelGenerator.numberofWinStraightRequired;
-			StartCoroutine( ShowAnimation() );
+			StartCoroutine( "ShowAnimation" );
 			if ( levelGenerator.numberofWinStraight >= levelGenerator.numberofWinStraightRequired )
 			{
 				SaveDateHistory();
@@ -107,7 +107,7 @@ public class GameManagerSnowflake : MonoBehaviour
             SaveDateHistory();
             // Lose time.
             StartCoroutine( ChangeScore( -5 ) );
-			StartCoroutine( ShowAnimation() );
+			StartCoroutine( "ShowAnimation" );
 		}
 	}
 
@@ -201,7 +201,7 @@ public class GameManagerSnowflake : MonoBehaviour
 		menu.yesButton.interactable = true;
 		menu.noButton.interactable = true;
 
-		StartCoroutine( ShowAnimation() );
+		StartCoroutine( "ShowAnimation" );
 		StartCoroutine( EndGame() );
 		StopCoroutine( StartGame() );
 	}

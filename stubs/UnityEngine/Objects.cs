@@ -220,8 +220,16 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => routines.RemoveAll(c => c.routine == routine);
 
-        // Stops only coroutines started by name, and the scripts start none that way.
-        public void StopCoroutine(string methodName) { }
+        // Starts this component's coroutine method of that name; only StopCoroutine(name) stops it by name.
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine coroutine = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+            if (coroutine != null)
+                coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        public void StopCoroutine(string methodName) => routines.RemoveAll(c => c.methodName == methodName);
 
         public void StopAllCoroutines() => routines.Clear();
     }
@@ -230,6 +238,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal string methodName;
         internal int frame;
         internal double time;
     }

@@ -202,6 +202,7 @@ public class InteractableOne : MonoBehaviour
     private Quaternion p_targetRotation;
     private float p_rotateSpeed = 500;
     private bool p_interactable = true;
+    public bool interactable { get { return p_interactable; } }
 
     // Use this for initialization
     void Start ()
@@ -285,7 +286,7 @@ public class WorldInteractionsOne : MonoBehaviour
                 }
             }
 
-            if (pick.CompareTag("Interactable Objects"))
+            if (pick.CompareTag("Interactable Objects") && pick.GetComponent<InteractableOne>().interactable)
             {
                 pick.GetComponent<InteractableOne>().FlipObject();
                 p_gameManager.Clicked(int.Parse(pick.name));

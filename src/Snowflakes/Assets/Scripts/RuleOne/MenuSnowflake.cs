@@ -40,10 +40,11 @@ public class MenuSnowflake : MonoBehaviour
     IEnumerator PauseButtonWait()
     {
         pauseButton.interactable = false;
-        while (true)
+        while (!yesButton.interactable)
         {
             yield return new WaitForSeconds(1);
         }
+        pauseButton.interactable = true;
     }
 
     public void Init(GameObject gameManager)
