@@ -14,17 +14,17 @@ public class WorldInteractionsBackHome : MonoBehaviour {
 
 		if (Physics.Raycast(screenRay, out hitInfo, Mathf.Infinity)) {
 
-			GameObject newO = hitInfo.collider.gameObject;
-			while (newO.transform.parent != null && newO.CompareTag("Interactable Objects") == false) {
-				newO = newO.transform.parent.gameObject;
+			GameObject pick = hitInfo.collider.gameObject;
+			while (pick.transform.parent != null && pick.CompareTag("Interactable Objects") == false) {
+				pick = pick.transform.parent.gameObject;
 				
-				if (newO.CompareTag("Interactable Objects")) {
+				if (pick.CompareTag("Interactable Objects")) {
 					break;
 				}
 			}
 
-			if (newO.CompareTag("Interactable Objects")) {
-				p_gameManager.SetMove(int.Parse(newO.name));
+			if (pick.CompareTag("Interactable Objects")) {
+				p_gameManager.SetMove(int.Parse(pick.name));
 			}
 			else {
 			}

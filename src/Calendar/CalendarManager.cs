@@ -42,7 +42,7 @@ public class CalendarManager : MonoBehaviour {
 
 		for (int i = startingPos; i < p_player.playedDay.Length; i++) {
 			if (p_player.played[i]) {
-				p_calendar.numberofSquare[i].GetComponent<Square>().smileyFace.SetActive(true);
+				p_calendar.numberSquare[i].GetComponent<Square>().smileyFace.SetActive(true);
 			}
 		}
 	}

@@ -67,13 +67,13 @@ public class GameManagerSnowflake : MonoBehaviour
 	//                - Speical case - "One object that is different"
 	//
 	// Does player response or not.
-	public void WinLose ( bool trueFalse )
+	public void WinLose ( bool answeredSame )
 	{
 		// Force to stop previous coroutine.
 		StopCoroutine( "ChangeScore" );
 		StopCoroutine( "ShowAnimation" );
 
-		if ( levelGenerator.sameAnswer == trueFalse )
+		if ( levelGenerator.sameAnswer == answeredSame )
 		{
 			levelGenerator.numberofWinStraight++;
 			startGameCountDown.text = levelGenerator.numberofWinStraight + " / " + levelGenerator.numberofWinStraightRequired;

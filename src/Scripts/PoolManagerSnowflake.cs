@@ -38,10 +38,10 @@ public class PoolManagerSnowflake : MonoBehaviour
 
         for (int i = 0; i < amount; i++)
         {
-            GameObject Object = Instantiate(pooledObject);
-            Object.SetActive(false);
-            pooledObjects.Add(Object);
-            Object.transform.parent = holderList[holderPos].transform;
+            GameObject obj = Instantiate(pooledObject);
+            obj.SetActive(false);
+            pooledObjects.Add(obj);
+            obj.transform.parent = holderList[holderPos].transform;
         }
     }
 

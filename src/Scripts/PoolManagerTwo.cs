@@ -78,11 +78,11 @@ public class PoolManagerTwo : MonoBehaviour
 	public GameObject GetPooledObject ( List<GameObject> pooledObjects, GameObject pooledObject )
 	{
 		GameObject addObject = null;
-		GameObject returnObject = null;
+		GameObject parentObject = null;
 
 		if ( pooledObjects.Count > 0 )
 		{
-			returnObject = pooledObjects[0].transform.parent.gameObject;
+			parentObject = pooledObjects[0].transform.parent.gameObject;
 		}
 
 		for ( int i = 0; i < pooledObjects.Count; i++ )
@@ -102,7 +102,7 @@ public class PoolManagerTwo : MonoBehaviour
 			pooledObjects.Add( addObject );
 		}
 
-		addObject.transform.parent = returnObject.transform;
+		addObject.transform.parent = parentObject.transform;
 
 		return addObject;
 	}

@@ -7,7 +7,7 @@ public class Calendar {
 	public GameObject calendarHolder;
 	public GameObject[] numberPrefabs = new GameObject[10];
 	private string p_numberPrefabsString = "Prefabs/";
-	public GameObject[] numberofSquare = new GameObject[42];
+	public GameObject[] numberSquare = new GameObject[42];
 	public int[] dayDisplay = new int[42];
 	public int[] monthDisplay = new int[42];
 	public int[] yearDisplay = new int[42];
@@ -24,10 +24,10 @@ public class Calendar {
 
 		GameObject square = (GameObject) Resources.Load(p_squarePrefabString);
 
-		for (int i = 0; i < numberofSquare.Length; i++) {
-			numberofSquare[i] = GameObject.Instantiate(square, Vector3.zero, Quaternion.AngleAxis(0, Vector3.up));
-			numberofSquare[i].transform.position = p_calendarManager.numberHolder[i].transform.position;
-			numberofSquare[i].transform.parent = calendarHolder.transform;
+		for (int i = 0; i < numberSquare.Length; i++) {
+			numberSquare[i] = GameObject.Instantiate(square, Vector3.zero, Quaternion.AngleAxis(0, Vector3.up));
+			numberSquare[i].transform.position = p_calendarManager.numberHolder[i].transform.position;
+			numberSquare[i].transform.parent = calendarHolder.transform;
 		}
 		
 		for (int i = 0; i < numberPrefabs.Length; i++) {
@@ -84,27 +84,27 @@ public class Calendar {
 			yearDisplay[i] = currentYear;
 
 			if (currentDayofMonth < 10) {
-				GameObject digit = GameObject.Instantiate(numberPrefabs[currentDayofMonth], numberofSquare[i].GetComponent<Square>().digit.transform.position, Quaternion.identity);
-				digit.transform.parent = numberofSquare[i].GetComponent<Square>().digit.transform;
+				GameObject digit = GameObject.Instantiate(numberPrefabs[currentDayofMonth], numberSquare[i].GetComponent<Square>().digit.transform.position, Quaternion.identity);
+				digit.transform.parent = numberSquare[i].GetComponent<Square>().digit.transform;
 			}
 			else {
-				GameObject digit = GameObject.Instantiate(numberPrefabs[currentDayofMonth % 10], numberofSquare[i].GetComponent<Square>().digit.transform.position, Quaternion.identity);
-				GameObject tenthDigit = GameObject.Instantiate(numberPrefabs[currentDayofMonth / 10], numberofSquare[i].GetComponent<Square>().tenthDigit.transform.position, Quaternion.identity);
-				digit.transform.parent = numberofSquare[i].GetComponent<Square>().digit.transform;
-				tenthDigit.transform.parent = numberofSquare[i].GetComponent<Square>().tenthDigit.transform;
+				GameObject digit = GameObject.Instantiate(numberPrefabs[currentDayofMonth % 10], numberSquare[i].GetComponent<Square>().digit.transform.position, Quaternion.identity);
+				GameObject tenthDigit = GameObject.Instantiate(numberPrefabs[currentDayofMonth / 10], numberSquare[i].GetComponent<Square>().tenthDigit.transform.position, Quaternion.identity);
+				digit.transform.parent = numberSquare[i].GetComponent<Square>().digit.transform;
+				tenthDigit.transform.parent = numberSquare[i].GetComponent<Square>().tenthDigit.transform;
 			}
 			
 			if (currentDayofMonth == System.DateTime.Now.Day) {
 				if (currentMonth == System.DateTime.Now.Month) {
 					if (currentYear == System.DateTime.Now.Year) {
-						numberofSquare[i].GetComponent<Square>().Bordered();
+						numberSquare[i].GetComponent<Square>().Bordered();
 						todayDatePos = i;
 					}
 				}
 			}
 
 			if (p_calendarManager.p_player.played[i]) {
-				numberofSquare[i].GetComponent<Square>().smileyFace.SetActive(true);
+				numberSquare[i].GetComponent<Square>().smileyFace.SetActive(true);
 			}
 
 			currentDayofMonth++;
