@@ -170,7 +170,7 @@ public class GameManagerBackHome : MonoBehaviour {
 		interaction.allowedToClick = false;
 		menu.pauseButton.interactable = false;
 		
-		timeCountDown.gameObject.SetActive(true);
+		timeCountDown.SetActive(true);
 		int count = 5;
 		while (count > 0) {
 			

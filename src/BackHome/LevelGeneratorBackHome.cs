@@ -56,9 +56,7 @@ public class LevelGeneratorBackHome {
 
 	public void ScoreAndMinMax(int score) {
 		
-		int setScore = 0;
-
-		setScore = score / 100;
+		int setScore = score / 100;
 		if (setScore > 20) {
 			setScore = 20;
 		}

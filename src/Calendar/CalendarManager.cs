@@ -11,7 +11,7 @@ public class CalendarManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Init(GameObject.Find("_Player").gameObject);
+		Init(GameObject.Find("_Player"));
 	}
 	
 	public void Init(GameObject player) {

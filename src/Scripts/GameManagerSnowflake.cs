@@ -147,8 +147,6 @@ public class GameManagerSnowflake : MonoBehaviour
 	// Change the score.
 	public IEnumerator ChangeScore ( int amount )
 	{
-		float countDown = 0.06f;
-
 		menu.addScore.gameObject.SetActive( true );
 		menu.addScore.text = amount.ToString();
 
@@ -192,9 +190,6 @@ public class GameManagerSnowflake : MonoBehaviour
 			startGameCountDown.text = count.ToString();
 			yield return new WaitForSeconds ( 1.0f );
 		}
-
-		int tmp = player.GetComponent<Player>().snowFlakeScore / 100 * 10;
-		tmp += 10;
 
 		startGameCountDown.text = levelGenerator.numberofWinStraight + " / " + levelGenerator.numberofWinStraightRequired;
 

@@ -23,9 +23,8 @@ public class LevelGeneratorSnowflake
 
     public void SetNumberofWinStraight(int score)
     {
-        var n = (score / 100) * 10;
         numberofWinStraight = 0;
-        numberofWinStraightRequired = n + 10;
+        numberofWinStraightRequired = (score / 100) * 10 + 10;
     }
 
     public void GenerateNewMap()

@@ -101,36 +101,36 @@ public class LevelGeneratorTwo
 			for ( int j = 0; j < count; j++ )
 			{
 				questionShape[i].transform.GetChild( 0 ).gameObject.SetActive( false );
-				questionShape[i].transform.GetChild( 0 ).transform.position = Vector3.zero;
-				questionShape[i].transform.GetChild( 0 ).transform.rotation = Quaternion.AngleAxis( 0.0f, Vector3.forward );
+				questionShape[i].transform.GetChild( 0 ).position = Vector3.zero;
+				questionShape[i].transform.GetChild( 0 ).rotation = Quaternion.AngleAxis( 0.0f, Vector3.forward );
 				Vector3 scale = new Vector3( 1.0f / p_gameManager.answerHolder[i].transform.localScale.x,
 					1.0f / p_gameManager.answerHolder[i].transform.localScale.y, 1.0f / p_gameManager.answerHolder[i].transform.localScale.z );
-				questionShape[i].transform.GetChild( 0 ).transform.localScale = scale;
+				questionShape[i].transform.GetChild( 0 ).localScale = scale;
 
 				// Diamond.
 				if ( questionShape[i].transform.GetChild( 0 ).name.Equals( "diamond(Clone)" ) )
 				{
-					questionShape[i].transform.GetChild( 0 ).transform.parent = p_gameManager.poolManager.holderList[0].transform;
+					questionShape[i].transform.GetChild( 0 ).parent = p_gameManager.poolManager.holderList[0].transform;
 				} // Eclipse.
 				else if ( questionShape[i].transform.GetChild( 0 ).name.Equals( "eclipse(Clone)" ) )
 				{
-					questionShape[i].transform.GetChild( 0 ).transform.parent = p_gameManager.poolManager.holderList[1].transform;
+					questionShape[i].transform.GetChild( 0 ).parent = p_gameManager.poolManager.holderList[1].transform;
 				} // Flower.
 				else if ( questionShape[i].transform.GetChild( 0 ).name.Equals( "flower(Clone)" ) )
 				{
-					questionShape[i].transform.GetChild( 0 ).transform.parent = p_gameManager.poolManager.holderList[2].transform;
+					questionShape[i].transform.GetChild( 0 ).parent = p_gameManager.poolManager.holderList[2].transform;
 				} // Heart.
 				else if ( questionShape[i].transform.GetChild( 0 ).name.Equals( "heart(Clone)" ) )
 				{
-					questionShape[i].transform.GetChild( 0 ).transform.parent = p_gameManager.poolManager.holderList[3].transform;
+					questionShape[i].transform.GetChild( 0 ).parent = p_gameManager.poolManager.holderList[3].transform;
 				} // Star.
 				else if ( questionShape[i].transform.GetChild( 0 ).name.Equals( "star(Clone)" ) )
 				{
-					questionShape[i].transform.GetChild( 0 ).transform.parent = p_gameManager.poolManager.holderList[4].transform;
+					questionShape[i].transform.GetChild( 0 ).parent = p_gameManager.poolManager.holderList[4].transform;
 				} // Teardrop.
 				else if ( questionShape[i].transform.GetChild( 0 ).name.Equals( "teardrop(Clone)" ) )
 				{
-					questionShape[i].transform.GetChild( 0 ).transform.parent = p_gameManager.poolManager.holderList[5].transform;
+					questionShape[i].transform.GetChild( 0 ).parent = p_gameManager.poolManager.holderList[5].transform;
 				}
 			}
 

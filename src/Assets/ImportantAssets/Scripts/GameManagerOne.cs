@@ -380,8 +380,7 @@ public class LevelGeneratorOne
 
     public void ScoreAndMinMax(int score)
     {
-        int newOrigin = 0;
-        newOrigin = score / 100;
+        int newOrigin = score / 100;
         if (newOrigin > 22) { newOrigin = 22; }
         p_minOriginClick = 2 + newOrigin * 2;
         p_maxOriginClick = 4 + newOrigin * 2;

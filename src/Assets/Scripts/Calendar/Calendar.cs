@@ -58,8 +58,7 @@ public class Calendar {
 			currentDay = 6;
 		}
 		
-		int tempCurrentDayofMonth = System.DateTime.Now.Day;
-		int wholeDayOfFirstRow = tempCurrentDayofMonth % 7;
+		int wholeDayOfFirstRow = System.DateTime.Now.Day % 7;
 		int currentDayofMonth = wholeDayOfFirstRow - currentDay;
 		int currentMonth = System.DateTime.Now.Month;
 		int currentYear = System.DateTime.Now.Year;
