@@ -77,14 +77,14 @@ public class LevelGeneratorSnowflake
                     if (p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale.x == 1)
                         p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale = new Vector3(1.5f, 1.5f, 1.5f);
                     else
-                        p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale = new Vector3(1f, 1f, 1f);
+                        p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale = Vector3.one;
                 }
                 else
                 {
                     if (p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale.x == 1)
                         p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale = new Vector3(0.5f, 0.5f, 0.5f);
                     else
-                        p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale = new Vector3(1f, 1f, 1f);
+                        p_gameManager.holder[randomHolderNumber].transform.GetChild(0).localScale = Vector3.one;
                 }
             }
         }
@@ -99,7 +99,7 @@ public class LevelGeneratorSnowflake
         snowShape.transform.parent = p_gameManager.holder[holderIndex].transform;
 
         var pos = Vector3.zero;
-        var quat = Quaternion.AngleAxis(0, Vector3.forward);
+        var quat = Quaternion.identity;
         var scale = 1.0f;
 
         snowShape.transform.localPosition = pos;
@@ -138,7 +138,7 @@ public class LevelGeneratorSnowflake
     private void ResetObjectPRS(GameObject obj)
     {
         var pos = Vector3.zero;
-        var quat = Quaternion.AngleAxis(0, Vector3.forward);
+        var quat = Quaternion.identity;
         var scale = 1.0f;
 
         obj.transform.position = pos;

@@ -82,7 +82,7 @@ public class LevelGeneratorTwo
 
 		for ( int i = 0; i < questionShape.Count; i++ )
 		{
-			questionShape[i].transform.localScale = new Vector3( 1.0f, 1.0f, 1.0f );
+			questionShape[i].transform.localScale = Vector3.one;
 			questionShape[i].transform.localPosition = new Vector3( 0.0f, 0.0f, -0.5f );
 			questionShape[i].SetActive( true );
 		}
@@ -102,7 +102,7 @@ public class LevelGeneratorTwo
 			{
 				questionShape[i].transform.GetChild( 0 ).gameObject.SetActive( false );
 				questionShape[i].transform.GetChild( 0 ).position = Vector3.zero;
-				questionShape[i].transform.GetChild( 0 ).rotation = Quaternion.AngleAxis( 0.0f, Vector3.forward );
+				questionShape[i].transform.GetChild( 0 ).rotation = Quaternion.identity;
 				Vector3 scale = new Vector3( 1.0f / p_gameManager.answerHolder[i].transform.localScale.x,
 					1.0f / p_gameManager.answerHolder[i].transform.localScale.y, 1.0f / p_gameManager.answerHolder[i].transform.localScale.z );
 				questionShape[i].transform.GetChild( 0 ).localScale = scale;
@@ -136,8 +136,8 @@ public class LevelGeneratorTwo
 
 			questionShape[i].transform.parent = null;
 			questionShape[i].transform.position = Vector3.zero;
-			questionShape[i].transform.rotation = Quaternion.AngleAxis( 0.0f, Vector3.forward );
-			questionShape[i].transform.localScale = new Vector3( 1.0f, 1.0f, 1.0f );
+			questionShape[i].transform.rotation = Quaternion.identity;
+			questionShape[i].transform.localScale = Vector3.one;
 			p_gameManager.answerHolder[0].transform.parent.gameObject.SetActive( false );
 		}
 	}

@@ -18,9 +18,9 @@ public class PoolManagerSnowflake : MonoBehaviour
 
     public void Init()
     {
-        spriteList = new List<GameObject>[3];
-        holderList = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        spriteList = new List<GameObject>[shape.Length];
+        holderList = new GameObject[shape.Length];
+        for (int i = 0; i < shape.Length; i++)
         {
             spriteList[i] = new List<GameObject>();
         }

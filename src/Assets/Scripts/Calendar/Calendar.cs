@@ -25,7 +25,7 @@ public class Calendar {
 		GameObject square = (GameObject) Resources.Load(p_squarePrefabString);
 
 		for (int i = 0; i < numberSquare.Length; i++) {
-			numberSquare[i] = GameObject.Instantiate(square, Vector3.zero, Quaternion.AngleAxis(0, Vector3.up));
+			numberSquare[i] = GameObject.Instantiate(square, Vector3.zero, Quaternion.identity);
 			numberSquare[i].transform.position = p_calendarManager.numberHolder[i].transform.position;
 			numberSquare[i].transform.parent = calendarHolder.transform;
 		}
